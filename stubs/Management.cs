@@ -5,7 +5,7 @@ using System.Drawing.Printing;
 
 namespace System.Management
 {
-	// Отвечает на единственный запрос программы (SELECT * FROM Win32_Printer) списком принтеров CUPS
+	// На запрос программы (SELECT * FROM Win32_Printer) отвечает списком принтеров CUPS
 	public class ManagementObjectSearcher
 	{
 		public ManagementObjectSearcher(string queryString)
@@ -53,13 +53,9 @@ namespace System.Management
 			get { return propertyName == "Name" ? name : null; }
 		}
 
-		// SetDefaultPrinter делает принтер принтером по умолчанию, как это делает CUPS, и возвращает код завершения
+		// SetDefaultPrinter: lpoptions -d делает принтер принтером по умолчанию; возвращает код завершения
 		public object InvokeMethod(string methodName, object[] args)
 		{
-			if (methodName != "SetDefaultPrinter")
-			{
-				throw new NotImplementedException(methodName);
-			}
 			ProcessStartInfo info = new ProcessStartInfo("lpoptions", "-d " + name);
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
