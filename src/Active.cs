@@ -9,13 +9,23 @@ using System.Windows.Forms;
 namespace Active2
 {
 	// Інтерфейс IObjectSafety, який потрібен для використання елемента керування із Web-сторінки
-	[ComVisible(true), ComImport()]
+	[ComVisible(true)]
 	[InterfaceType(ComInterfaceType.InterfaceIsDual)]
-	[Guid("CB5BDC81-93C1-11CF-8F20-00805F2CD064")]
+	[Guid("5C00ED54-81B9-4A92-A351-582F1B4FD215")]
 	public interface IObjectSafety
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 		void Print (string printerName);
+	}
+
+	// IObjectSafety из objsafe.h, который спрашивает браузер
+	[ComImport()]
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	[Guid("CB5BDC81-93C1-11CF-8F20-00805F2CD064")]
+	public interface IObjectSafetyOptions
+	{
+		void GetInterfaceSafetyOptions(ref Guid riid, out int supported, out int enabled);
+		void SetInterfaceSafetyOptions(ref Guid riid, int mask, int enabled);
 	}
 
 	[ProgId("Active2.IObjectSafety")]
@@ -23,7 +33,7 @@ namespace Active2
 	[ClassInterface(ClassInterfaceType.None)]
 	[ComDefaultInterface(typeof(IObjectSafety))]
 	[ComVisible(true)]
-	public class Active : System.Windows.Forms.UserControl, IObjectSafety
+	public class Active : System.Windows.Forms.UserControl, IObjectSafety, IObjectSafetyOptions
 		{
 		private ManagementObjectSearcher query;
 		private ManagementObjectCollection queryCollection;
@@ -79,6 +89,16 @@ namespace Active2
 			printDocument.PrinterSettings.PrinterName = printerName;
 			// Запускаем печать документа на принтере, который установлен по умолчанию
 			printDocument.Print();
+		}
+
+		// Безопасен для скриптов и данных: INTERFACESAFE_FOR_UNTRUSTED_CALLER | INTERFACESAFE_FOR_UNTRUSTED_DATA
+		void IObjectSafetyOptions.GetInterfaceSafetyOptions(ref Guid riid, out int supported, out int enabled)
+		{
+			supported = enabled = 3;
+		}
+
+		void IObjectSafetyOptions.SetInterfaceSafetyOptions(ref Guid riid, int mask, int enabled)
+		{
 		}
 
 		/// <summary>

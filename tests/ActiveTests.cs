@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using Active2;
 using Xunit;
 
@@ -22,11 +23,22 @@ public class ActiveTests
 		return Lpstat("-W all -o " + queue).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
 	}
 
+	delegate int SafetyOptions(IntPtr self, ref Guid riid, out int supported, out int enabled);
+
 	[Fact]
 	public void PrintMakesPrinterDefaultAndPrintsOnIt()
 	{
+		Active control = new Active();
+		Guid iid = new Guid("CB5BDC81-93C1-11CF-8F20-00805F2CD064");
+		IntPtr safety;
+		Assert.Equal(0, Marshal.QueryInterface(Marshal.GetIUnknownForObject(control), ref iid, out safety));
+		IntPtr method = Marshal.ReadIntPtr(Marshal.ReadIntPtr(safety), 3 * IntPtr.Size);
+		int supported, enabled;
+		((SafetyOptions)Marshal.GetDelegateForFunctionPointer(method, typeof(SafetyOptions)))(safety, ref iid, out supported, out enabled);
+		Assert.Equal(3, enabled);
+
 		int jobs = Jobs("Office");
-		new Active().Print("Office");
+		control.Print("Office");
 		Assert.Equal("system default destination: Office", Lpstat("-d"));
 		Assert.Equal(jobs + 1, Jobs("Office"));
 
