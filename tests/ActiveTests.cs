@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using Active2;
 using Xunit;
 
-// Результат печати читается из самого CUPS: принтер по умолчанию (lpstat -d) и задания очередей (lpstat -W all -o)
+// Результат печати читается из CUPS (lpstat)
 public class ActiveTests
 {
 	static string Lpstat(string args)
