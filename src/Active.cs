@@ -37,7 +37,7 @@ namespace Active2
 		{
 		private ManagementObjectSearcher query;
 		private ManagementObjectCollection queryCollection;
-		private string _classname = "SELECT * FROM Win32_Printer";
+		private string _printersQuery = "SELECT * FROM Win32_Printer";
 
 		/// <summary>
 		/// Обязательная переменная конструктора.
@@ -61,7 +61,7 @@ namespace Active2
 			}
 
 			// Создаем новый запрос для получения списка установленных принтеров
-			query = new ManagementObjectSearcher(_classname);
+			query = new ManagementObjectSearcher(_printersQuery);
 			queryCollection = query.Get();
 
 			// Перебираем все принтеры и проверяем, есть такой принтер в списке или нет
